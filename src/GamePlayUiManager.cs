@@ -257,8 +257,8 @@ public class GamePlayUiManager : MonoBehaviour {
 	}
 
 	public void ShowPauseDialogue () {
-		// A near-zero scale almost freezes gameplay and the timer. Only the LevelEndHandler
-		// buttons set it back to 1.
+		// A near-zero scale almost freezes gameplay and the timer. The PauseHandler and
+		// LevelEndHandler buttons set it back to 1.
 		Time.timeScale = 0.0001f;
 		HideControls ();
 		pauseDialogue.SetActive (true);

@@ -200,6 +200,18 @@ public class SoundManager : MonoBehaviour
 
 	public void SetEngineSoundIdle (bool check)
 	{
+		carEngineSoundIdle.volume = soundValue;
+		if (!check)
+		{
+			carEngineSoundIdle.pitch = Mathf.Lerp(carEngineSoundIdle.pitch, 0, Time.deltaTime * 50);
+		}
+		else
+		{
+			if (!carEngineSoundIdle.isPlaying)
+			{
+				carEngineSoundIdle.Play();
+			}
+		}
 	}
 
 	public void StopRccCarSounds()
