@@ -54,14 +54,16 @@ public class JobTests : GameTest
     public void MenusLeadToTheChosenLevel()
     {
         PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, 6);
+        PlayerPrefs.SetInt(MyPlayerPrefs.shotGunPurchased, 1);
         Run("mainMenu PlayClicked");
         Assert.True(Shown("ModeSelection") && SoundManager.instance.ss.isPlaying);
         Run("ModeSelection ModeCardClicked 1");
         Assert.True(Shown("levelSelection1"));
         Run("levelSelection1 LevelClicked 6");
         Assert.True(Shown("weaponSelection"));
-        Run("weaponSelection GunClicked 1", "weaponSelection PlayClicked");
+        Run("weaponSelection GunClicked 2", "weaponSelection PlayClicked");
         Assert.True(Shown("gpUiManager") && Shown("level6"));
+        Assert.Equal(2, Get<PlayerWeapons>("weaponObjectsToHide0").firstWeapon);
     }
 
     [Fact]
@@ -78,7 +80,7 @@ public class JobTests : GameTest
         Assert.Equal("0/3", TextOf("enemiesCountTextField"));
         Assert.False(Shown("realLoading") || Shown("objectiveDialogue"));
         Run("wait 2", "objectiveDialogue OkClicked");
-        Assert.True(Shown("firingControls0") && Shown("dependantControls1") && SoundManager.instance.gp.isPlaying);
+        Assert.True(Shown("firingControls0") && Shown("dependantControls1") && SoundManager.instance.gp.isPlaying && !Shown("objectiveDialogue"));
         float timer = Fill("timerBar");
         Run("wait 1");
         Assert.True(Fill("timerBar") < timer);
@@ -125,6 +127,7 @@ public class JobTests : GameTest
         Assert.Contains("sound levelComplete plays", Printed());
         Assert.Equal(200, PlayerPrefs.GetInt(MyPlayerPrefs.coins, 0));
         Assert.Equal(1, PlayerPrefs.GetInt(MyPlayerPrefs.LevelsUnlocked, 0));
+        Assert.False(Get<RCC_CarControllerV3>("car").canControl);
         Run("wait 2.2");
         Assert.Equal("200", TextOf("coinsText"));
     }
@@ -139,6 +142,7 @@ public class JobTests : GameTest
         Run("gpUiManager HealthPackUsed");
         Assert.Equal(0.8f, Fill("healthBar"), 3);
         Assert.Equal("0", TextOf("healthPacksField"));
+        Assert.False(Get<Button>("healthPackButton").interactable);
         Assert.Equal(0, PlayerPrefs.GetInt(MyPlayerPrefs.healthPacks, 1));
         Run("myPlayer ApplyDamage 80");
         Assert.True(Shown("levelFailDialogue"));
@@ -179,10 +183,9 @@ public class JobTests : GameTest
         Run("changeToRobot2 OnTriggerEnter car");
         Assert.True(Shown("specialControls1"));
         Run("gpUiManager ChangeToRobotButtonPressed", "wait 1");
-        Assert.True(!Shown("car") && !GameConstants.isDrivingMode && !Shown("levelCompleteDialogue"));
+        Assert.True(!Shown("car") && !GameConstants.isDrivingMode && !Shown("levelCompleteDialogue") && Get<Rigidbody>("car").isKinematic);
         Run("wait 2");
         Assert.True(Shown("levelCompleteDialogue"));
-        Assert.False(Get<RCC_CarControllerV3>("car").canControl);
     }
 
     [Fact]
@@ -223,5 +226,7 @@ public class JobTests : GameTest
     {
         PlayLevel(0);
         Assert.Equal("33.3 ms (30 fps)", TextOf("fpsDisplay"));
+        Run("gpUiManager ShowPauseDialogue");
+        Assert.Equal("30.0 ms (33 fps)", TextOf("fpsDisplay"));
     }
 }
