@@ -261,7 +261,7 @@ namespace UnityEngine
         /// <summary>
         /// Calls the message on the component when its script has a method of that name.
         /// </summary>
-        public static void Send(Component component, string message, params object[] args)
+        internal static void Send(Component component, string message)
         {
             MethodInfo method;
             if (!methods.TryGetValue((component.GetType(), message), out method))
@@ -271,7 +271,7 @@ namespace UnityEngine
             }
             if (method != null)
             {
-                method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, args, null);
+                method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, null, null);
             }
         }
     }

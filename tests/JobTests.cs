@@ -189,7 +189,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void LastLevelPlaysTheCutSceneThenTheWinScreen()
+    public void LastLevelPlaysTheCutSceneThenTheWinScreenAndNextReplaysIt()
     {
         PlayLevel(14);
         KillAll(14, 8);
@@ -197,6 +197,9 @@ public class JobTests : GameTest
         Assert.True(Shown("cutScenes0") && SoundManager.instance.cutScene.isPlaying && !Shown("levelCompleteDialogue"));
         Run("wait 10");
         Assert.True(Shown("levelCompleteDialogue"));
+        Run("levelCompleteDialogue NextClicked");
+        Assert.Equal(14, GameConstants.currentLevel);
+        Assert.True(Shown("level14"));
     }
 
     [Fact]

@@ -1,20 +1,10 @@
 using Xunit;
 
 /// <summary>
-/// LevelEndHandler's and PauseHandler's Next, Restart and Home.
+/// LevelEndHandler's and PauseHandler's Next, Restart and Home (Next on the last level: JobTests).
 /// </summary>
 public class LevelEndRules : GameTest
 {
-    [Fact]
-    public void NextOnTheLastLevelReplaysIt()
-    {
-        PlayLevel(14);
-        KillAll(14, 8);
-        Run("wait 90", "levelCompleteDialogue NextClicked");
-        Assert.Equal(14, GameConstants.currentLevel);
-        Assert.True(Shown("level14") && Shown("gpUiManager"));
-    }
-
     [Fact]
     public void NextFromAWatchVideoLevelGoesToTheMainMenu()
     {
