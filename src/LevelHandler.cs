@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Sets up GameConstants.currentLevel from its LevelModel. It runs in OnEnable, after GamePlayManager
-/// has subscribed and before its Start reads isShootingLevel.
+/// Sets up the level that GameConstants.currentLevel names, from its LevelModel. It runs in OnEnable,
+/// after GamePlayManager has subscribed and before its Start reads isShootingLevel.
 /// </summary>
 public class LevelHandler : MonoBehaviour {
 	public delegate void TotalEnemiesToKill (int value);
