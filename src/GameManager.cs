@@ -154,7 +154,7 @@ public class GameManager : MonoBehaviour
         levelSelectionMainObject.SetActive(true);
         // selectionNumber indexes levelSelection directly and must be within its bounds.
         levelSelection[selectionNumber].SetActive(true);
-        ModeSelection.SetActive(true);
+        ModeSelection.SetActive(false);
     }
 
    void OnBackToModeSelectionPressed()

@@ -215,9 +215,11 @@ public class GamePlayUiManager : MonoBehaviour {
 		}
 		if (currentGun == 1 && PlayerPrefs.GetInt (MyPlayerPrefs.shotGunPurchased, 0) != 1) {
 			SwitchGunsPressed ();
+			return;
 		}
 		if (currentGun == 2 && PlayerPrefs.GetInt (MyPlayerPrefs.m4Purchased, 0) != 1) {
 			SwitchGunsPressed ();
+			return;
 		}
 		if (OnSwitchGunsPressed != null) {
 			HandleGunSprites ();
@@ -281,9 +283,9 @@ public class GamePlayUiManager : MonoBehaviour {
 			SoundManager.instance.carEngineStart.volume = 0;
 			SoundManager.instance.carEngineSoundOn.volume = 0;
 			SoundManager.instance.soundValue = 0;
-			// Unlocks only when this is the highest unlocked level, so replaying an earlier level
-			// leaves progress unchanged.
-			if (PlayerPrefs.GetInt (MyPlayerPrefs.LevelsUnlocked,0) == GameConstants.currentLevel && GameConstants.currentGun != 14)
+			// Unlocks only when this is the highest unlocked level and not the last, so replaying
+			// an earlier level leaves progress unchanged.
+			if (PlayerPrefs.GetInt (MyPlayerPrefs.LevelsUnlocked,0) == GameConstants.currentLevel && GameConstants.currentLevel != 14)
 			{
 				PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, GameConstants.currentLevel + 1);
 			}
