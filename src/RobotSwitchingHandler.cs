@@ -5,31 +5,31 @@ using UnityEngine.SceneManagement;
 
 public class RobotSwitchingHandler : MonoBehaviour {
 	public delegate void RobotSwitching(bool check);
-	private static RobotSwitching mn;
+	private static RobotSwitching setRobotControlsHandlers;
 	/// <summary>
 	/// The backing delegate is static, so handlers stay attached across instances until they are
 	/// removed.
 	/// </summary>
 	public static event RobotSwitching SetRobotControls
 	{
-		add { mn = (RobotSwitching)Delegate.Combine(mn, value); }
-		remove { mn = (RobotSwitching)Delegate.Remove(mn, value); }
+		add { setRobotControlsHandlers = (RobotSwitching)Delegate.Combine(setRobotControlsHandlers, value); }
+		remove { setRobotControlsHandlers = (RobotSwitching)Delegate.Remove(setRobotControlsHandlers, value); }
 	}
 
 	public void ChangedToCar()
 	{
 		// Car mode passes true and ChangedToFps passes false; with no subscribers nothing is
 		// raised.
-		if (mn != null)
+		if (setRobotControlsHandlers != null)
 		{
-			mn(true);
+			setRobotControlsHandlers(true);
 		}
 	}
 	public void ChangedToFps()
 	{
-		if (mn != null)
+		if (setRobotControlsHandlers != null)
 		{
-			mn(false);
+			setRobotControlsHandlers(false);
 		}
 	}
 }
