@@ -37,8 +37,8 @@ public class GamePlayUiManager : MonoBehaviour {
 	public delegate void ChangeToRobotPressed(GameObject obj);
 	public static event ChangeToRobotPressed OnChangeToRobotPressed;
 
-	public delegate void HealthPackressed();
-	public static event HealthPackressed OnHealthPackPressed;
+	public delegate void HealthPackPressed();
+	public static event HealthPackPressed OnHealthPackPressed;
 
 	public delegate void StopCar();
 	public static event StopCar StopCarEngine;
@@ -275,7 +275,7 @@ public class GamePlayUiManager : MonoBehaviour {
 			}
 			level_complete = true;
 			HideControls ();
-			// Runs before the 100-coin award below, so it shows the old total. AddWiningCoins
+			// Runs before the 100-coin award below, so it shows the old total. AddWinningCoins
 			// refreshes it 2.1 s later.
 			UpdateCoinsText ();
 			SoundManager.instance.carEngineSoundIdle.volume = 0;
@@ -299,7 +299,7 @@ public class GamePlayUiManager : MonoBehaviour {
 				SoundManager.instance.playerDied = true;
 				SoundManager.instance.PlayLevelCompleteSound ();
 				levelCompleteDialogue.SetActive (true);
-				StartCoroutine (AddWiningCoins ());
+				StartCoroutine (AddWinningCoins ());
 
 			
 				ConsoliGSSUtills.showAd(2);
@@ -319,7 +319,7 @@ public class GamePlayUiManager : MonoBehaviour {
 		SoundManager.instance.playerDied = true;
 		SoundManager.instance.PlayLevelCompleteSound ();
 		levelCompleteDialogue.SetActive (true);
-		StartCoroutine (AddWiningCoins ());
+		StartCoroutine (AddWinningCoins ());
 		ConsoliGSSUtills.showAd(2);
 	}
 
@@ -344,7 +344,7 @@ public class GamePlayUiManager : MonoBehaviour {
 		}
 	}
 
-	IEnumerator AddWiningCoins () {
+	IEnumerator AddWinningCoins () {
 		yield return new WaitForSeconds (1.5f);
 		coinsToAdd.SetActive (true);
 		yield return new WaitForSeconds (0.6f);

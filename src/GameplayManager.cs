@@ -8,7 +8,7 @@ public class GamePlayManager : MonoBehaviour
     public GameObject myPlayer;
 
     private InputControl playerInputControl;
-    private FPSPlayer playerContoller;
+    private FPSPlayer playerController;
     private PlayerFriends playerFriends;
 
     public GameObject robot;
@@ -109,7 +109,7 @@ public class GamePlayManager : MonoBehaviour
         weaponObjectsToHide[0].GetComponent<PlayerWeapons>().firstWeapon = GameConstants.currentGun;
         playerInputControl = myPlayer.GetComponent<InputControl>();
         robotAnims = robot.GetComponent<Animation>();
-        playerContoller = myPlayer.GetComponent<FPSPlayer>();
+        playerController = myPlayer.GetComponent<FPSPlayer>();
         playerFriends = myPlayer.GetComponent<PlayerFriends>();
         // Friends' transforms are cached once; SetStartPositions and ShowChangeToCarButton both
         // depend on this array.
@@ -190,8 +190,8 @@ public class GamePlayManager : MonoBehaviour
     void OnChangeToCarPressed(GameObject obj)
     {
         obj.SetActive(false);
-        playerContoller.crosshairEnabled = false;
-        playerContoller.OffCrossHair();
+        playerController.crosshairEnabled = false;
+        playerController.OffCrossHair();
         playerCurrentPosition = myPlayer.transform;
         robot.transform.position = playerCurrentPosition.position;
         // The yaw comes from fpsCam, not the player body, because that camera carries the look
@@ -224,7 +224,7 @@ public class GamePlayManager : MonoBehaviour
             myPlayer.transform.position = playerCurrentPosition.position;
             // Only yaw is kept, so the view comes out level no matter how the car was tilted.
             fpsCam.transform.eulerAngles = new Vector3(0, playerCurrentPosition.eulerAngles.y, 0);
-            playerContoller.crosshairEnabled = true;
+            playerController.crosshairEnabled = true;
             for (int i = 0; i < weaponObjectsToHide.Length; i++)
             {
                 weaponObjectsToHide[i].SetActive(true);
