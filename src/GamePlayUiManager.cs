@@ -285,13 +285,13 @@ public class GamePlayUiManager : MonoBehaviour {
 			SoundManager.instance.soundValue = 0;
 			// Unlocks only when this is the highest unlocked level and not the last, so replaying
 			// an earlier level leaves progress unchanged.
-			if (PlayerPrefs.GetInt (MyPlayerPrefs.LevelsUnlocked,0) == GameConstants.currentLevel && GameConstants.currentLevel != 14)
+			if (PlayerPrefs.GetInt (MyPlayerPrefs.LevelsUnlocked,0) == GameConstants.currentLevel && GameConstants.currentLevel != GameConstants.TotalLevels)
 			{
 				PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, GameConstants.currentLevel + 1);
 			}
-			// Level 14 plays a cutscene instead of the dialogue. The dialogue comes later through
-			// levelCompleted.
-			if (GameConstants.currentLevel == 14) {
+			// The last level, 14, plays a cutscene instead of the dialogue. The dialogue comes later
+			// through levelCompleted.
+			if (GameConstants.currentLevel == GameConstants.TotalLevels) {
 				if (ShowCutScene != null) {
 					ShowCutScene (14);
 				}
